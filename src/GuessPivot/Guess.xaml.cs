@@ -40,13 +40,15 @@ namespace GuessPivot
             ApplicationTitle.Text = GetLevel();
             Attempts.Text = string.Format("Attempts: {0}",attempts);
             Hints.Text = string.Format("Hints: {0}",hints);
-            RefreshState();
             NewGame();
+            RefreshState();
         }
 
         private void InitializeMatch()
         { 
             NewGame(); 
+            attempts = 0;
+            hints = 0;
             InitializeScreenForNewMatch();
         }
 
@@ -243,8 +245,8 @@ namespace GuessPivot
 
         private void Quit_Click(object sender, EventArgs e)
         {
-            InitializeMatch();
             QuitMatch();
+            InitializeMatch();
         }
     }
 }

@@ -43,6 +43,19 @@ namespace GuessPivot.Tests
         }
 
         [Fact]
+        public void SecondWinAddsItsScore()
+        {
+            Phone phone = Player.StartBasicGame();
+            Player.Win(phone);
+            phone.Do("back");
+            phone.Do("back");
+            phone.Do("tap start");
+
+            Player.Win(phone);
+            Assert.Equal(2, new SettingsContainer<ScoreContainer>().Load().ScoreList.Count);
+        }
+
+        [Fact]
         public void HintShowsTheMidpointAndCountsInTheScore()
         {
             Phone phone = Player.StartBasicGame();
@@ -57,11 +70,39 @@ namespace GuessPivot.Tests
         public void QuitShowsTheNumberAndOkClosesIt()
         {
             Phone phone = Player.StartBasicGame();
+            string number = App.NumberToGuess;
 
             string screen = phone.Do("tap quit");
             Assert.Contains("popup" + Environment.NewLine + "  Canvas", screen);
-            Assert.Contains("TextBlock NumberToGuess: The number was: ", screen);
+            Assert.Contains(string.Format("TextBlock NumberToGuess: The number was: {0}" + Environment.NewLine, number), screen);
             Assert.DoesNotContain("popup", phone.Do("tap ok"));
+        }
+
+        [Fact]
+        public void NewMatchStartsFromNoAttemptsAndNoHints()
+        {
+            Phone phone = Player.StartBasicGame();
+            Player.Guess(phone, int.Parse(App.NumberToGuess) + 1);
+            phone.Do("tap hint");
+            phone.Do("tap quit");
+
+            string screen = phone.Do("tap ok");
+            Assert.Contains("Attempts: 0", screen);
+            Assert.Contains("Hints: 0", screen);
+            Assert.Contains("TextBlock Points: 100 pts", Player.Win(phone));
+        }
+
+        [Fact]
+        public void NextGameShowsTheWholeRange()
+        {
+            Phone phone = Player.StartFromEmptyStore();
+            phone.Do("type PlayerName ann");
+            phone.Do("tap super");
+            phone.Do("tap start");
+            Player.Guess(phone, int.Parse(App.NumberToGuess) - 1);
+            phone.Do("back");
+
+            Assert.Contains("Between: 0 and 1000000" + Environment.NewLine, phone.Do("tap start"));
         }
 
         [Fact]

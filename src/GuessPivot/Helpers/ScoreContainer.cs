@@ -18,7 +18,8 @@ namespace GuessPivot.Helpers
         public IList<ScoreElement> ScoreList
         {
             get { return scorelistApp; }
-            set { scorelistApp = value; }
+            // The serializer reads the list back as a fixed-size array, and a later win adds to it.
+            set { scorelistApp = new List<ScoreElement>(value); }
         }
     }
 
