@@ -44,7 +44,7 @@ namespace GuessPivot
             RefreshState();
         }
 
-        private void InitializeMatch()
+        public void InitializeMatch()
         { 
             NewGame(); 
             attempts = 0;

@@ -22,11 +22,16 @@ namespace GuessPivot
 
         private void Again_Click(object sender, RoutedEventArgs e)
         {
+            App.MyGuessPage.PopupOpen.IsOpen = false;
+            App.MyGuessPage.PopupIsOpen = false;
+            App.MyGuessPage.InitializeMatch();
         }
 
         private void Scores_Click(object sender, RoutedEventArgs e)
         {
-        
+            App.MyGuessPage.PopupOpen.IsOpen = false;
+            App.MyGuessPage.PopupIsOpen = false;
+            App.MyGuessPage.NavigationService.GoBack();
         }
     }
 }
