@@ -142,9 +142,7 @@ namespace System.Windows
 
         internal FrameworkElement Build(object item)
         {
-            FrameworkElement element = (FrameworkElement)Xaml.Create(Content, Component, item);
-            element.DataContext = item;
-            return element;
+            return (FrameworkElement)Xaml.Create(Content, Component, item);
         }
     }
 }
