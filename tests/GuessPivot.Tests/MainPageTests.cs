@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.IO.IsolatedStorage;
 using PhoneHost;
 using Xunit;
 
@@ -65,6 +67,17 @@ namespace GuessPivot.Tests
             string screen = phone.Do("back");
             Assert.Contains("ListBox ScoreListBox" + NewLine + "          StackPanel" + NewLine + "            TextBlock: ann" + NewLine + "            TextBlock: 100" + NewLine, screen);
             Assert.Contains(string.Format("TextBlock: {0:d}", DateTime.Now), screen);
+        }
+
+        [Fact]
+        public void BrokenScoreFileGivesAnEmptyScoreList()
+        {
+            Player.StartFromEmptyStore();
+            using (IsolatedStorageFile store = IsolatedStorageFile.GetUserStoreForApplication())
+            using (StreamWriter writer = new StreamWriter(store.OpenFile("scorelist.dat", FileMode.Create)))
+                writer.Write("{\"ScoreList\":[");
+
+            Assert.EndsWith("ListBox ScoreListBox" + NewLine + "----" + NewLine, new Phone(typeof(App)).Screen());
         }
     }
 }

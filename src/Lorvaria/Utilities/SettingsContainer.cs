@@ -77,13 +77,17 @@ namespace Lorvaria.Utilities
             }
             catch (InvalidDataContractException)
             {
+                // The using block has already disposed the store, so the file is deleted
+                // through a new one.
                 if (store != null)
-                    store.DeleteFile(fileName);
+                    using (store = IsolatedStorageFile.GetUserStoreForApplication())
+                        store.DeleteFile(fileName);
             }
             catch (SerializationException)
             {
                 if (store != null)
-                    store.DeleteFile(fileName);
+                    using (store = IsolatedStorageFile.GetUserStoreForApplication())
+                        store.DeleteFile(fileName);
             }
             catch
             {
@@ -94,9 +98,8 @@ namespace Lorvaria.Utilities
         }
 
         /// <summary>
-        /// Returns default(T) when the file does not exist. Only null-reference and
-        /// isolated-storage exceptions are caught. Others, such as a SerializationException from
-        /// malformed content, reach the caller.
+        /// Returns default(T) when the file does not exist or its content is malformed. Only
+        /// null-reference, isolated-storage and serialization exceptions are caught.
         /// </summary>
         protected virtual T ReadSettingsInternal(string fileName)
         {
@@ -121,10 +124,14 @@ namespace Lorvaria.Utilities
             catch (NullReferenceException)
             {
             }
+            catch (SerializationException)
+            {
+            }
             catch (IsolatedStorageException)
             {
                 if (store != null)
-                    store.DeleteFile(fileName);
+                    using (store = IsolatedStorageFile.GetUserStoreForApplication())
+                        store.DeleteFile(fileName);
             }
             return val;
         }
