@@ -23,10 +23,9 @@ namespace Lorvaria.Utilities
 
         public SettingsContainer()
         {
-            T data;
             // For a reference type, default(T) is null, so Data starts as new T(). For a value
             // type it stays the default value.
-            data = default(T);
+            T data = default(T);
             Data = data != null ? data : new T();
         }
 
@@ -104,8 +103,7 @@ namespace Lorvaria.Utilities
         protected virtual T ReadSettingsInternal(string fileName)
         {
             IsolatedStorageFile store = null;
-            T val;
-            val = default(T);
+            T val = default(T);
             var ser = new DataContractJsonSerializer(typeof(T));
             try
             {
